@@ -1,0 +1,52 @@
+using System;
+using EnvDTE;
+using EnvDTE80;
+
+
+namespace TabsStudioMarker
+{
+	// Event listener for save all events
+	// so we can keep the Highlighting info in sync
+	internal class CommandEventsListener
+	{
+		private DTE2 dte;
+		private SolutionStateSaver saver;
+		
+		private Events events;
+		private CommandEvents commandEvents;
+		private Commands2 commands;
+		
+
+
+		/// <summary>
+		/// Catches every exception, so a failure while saving never reaches the IDE command
+		/// pipeline.
+		/// </summary>
+		private void OnAfterExecute(string Guid, int ID, object CustomIn, object CustomOut)
+		{
+			try
+			{
+				string cmd = GetCommandInfo(Guid, ID);
+				if (cmd.Equals("File.SaveAll"))
+					saver.Save();
+			}
+			catch (Exception) { }
+		}
+
+		private string GetCommandInfo(string Guid, int ID)
+		{
+			// An empty string means the command is unknown, which never matches "File.SaveAll".
+			string commandName = "";
+			if (Guid != null && commands != null)
+			{
+				try
+				{
+					commandName = commands.Item(Guid, ID).Name;
+				}
+				catch (Exception) {}
+			}
+			return commandName;
+		}
+	}
+
+}
