@@ -18,6 +18,22 @@ namespace TabsStudioMarker
 		
 
 
+		public CommandEventsListener(DTE2 dte_, SolutionStateSaver saver_)
+		{
+			dte = dte_;
+			saver = saver_;
+			commands = dte.Commands as Commands2;
+			// The events object is kept, or the IDE stops firing its command events.
+			events = dte.Events;
+			commandEvents = events.CommandEvents;
+			commandEvents.AfterExecute += OnAfterExecute;
+		}
+
+		public void Close()
+		{
+			commandEvents.AfterExecute -= OnAfterExecute;
+		}
+
 		/// <summary>
 		/// Catches every exception, so a failure while saving never reaches the IDE command
 		/// pipeline.
