@@ -1,11 +1,11 @@
 using System.Linq;
 using EnvDTE;
-using Commands = TabsStudioMarker.Commands;
 using EnvDTE80;
 using Moq;
 using TabsStudioExt;
 using TabsStudioMarker;
 using Xunit;
+using Commands = TabsStudioMarker.Commands;
 
 public class CommandsTest
 {
