@@ -51,9 +51,12 @@ namespace TabsStudioMarker
 
 		public void OnDisconnection()
 		{
-			// Handlers are detached in the same set they were attached, so a disconnected add-in
-			// receives no further events.
+			// Handlers are detached in the same set they were attached, the MouseUp handlers of the
+			// tabs still open included, so a disconnected add-in receives no further events.
 			vsSolution.UnadviseSolutionEvents(sinkCookie);
+			foreach (Tabs tabs in engine.GetTabs())
+				foreach (Tab tab in tabs.TabList)
+					tab.TabItem.MouseUp -= OnClick;
 			engine.Initialize -= OnInitialize;
 			engine.TabCreated -= OnTabCreated;
 			engine.TabDestroyed -= OnTabDestroyed;

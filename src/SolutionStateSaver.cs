@@ -89,10 +89,10 @@ namespace TabsStudioMarker
 		string GetSolutionSettingsDir()
 		{
 			try {
-				RegistryKey engineSettingsKey = Registry.CurrentUser.OpenSubKey(@"Software\Example Vendor\Tabs Studio");
 				// A missing key makes OpenSubKey return null; the resulting exception is caught
-				// and null is returned.
-				return engineSettingsKey.GetValue("SolutionSettingsDir") as string;
+				// and null is returned. The key is closed once its value is read.
+				using (RegistryKey engineSettingsKey = Registry.CurrentUser.OpenSubKey(@"Software\Example Vendor\Tabs Studio"))
+					return engineSettingsKey.GetValue("SolutionSettingsDir") as string;
 			}
 			catch (Exception) {
 			}
