@@ -67,9 +67,9 @@ namespace TabsStudioMarker
 				foreach (WindowFrame wp in frames)
 					if (wp.w == w)
 					{
-						// The close option value is passed through as given; the first frame that
-						// fails to close stops the loop, which leaves the remaining windows open.
-						if (wp.frame.CloseFrame(66560u) != Microsoft.VisualStudio.VSConstants.S_OK)
+						// Unsaved changes prompt the user; the first frame that fails to close stops
+						// the loop, which leaves the remaining windows open.
+						if (wp.frame.CloseFrame((uint)Microsoft.VisualStudio.Shell.Interop.__FRAMECLOSE.FRAMECLOSE_PromptSave) != Microsoft.VisualStudio.VSConstants.S_OK)
 							return;
 						break;
 					}

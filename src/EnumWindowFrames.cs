@@ -1,3 +1,4 @@
+using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using System;
@@ -22,10 +23,10 @@ namespace TabsStudioMarker
 			IEnumWindowFrames enumFrames = null;
 
 			// Document windows are collected first, then tool windows, into one list.
-			if (uiShell.GetDocumentWindowEnum(out enumFrames) == S_OK && enumFrames != null)
+			if (uiShell.GetDocumentWindowEnum(out enumFrames) == VSConstants.S_OK && enumFrames != null)
 				EnumWindows(enumFrames, result);
 
-			if (uiShell.GetToolWindowEnum(out enumFrames) == S_OK && enumFrames != null)
+			if (uiShell.GetToolWindowEnum(out enumFrames) == VSConstants.S_OK && enumFrames != null)
 				EnumWindows(enumFrames, result);
 
 			return result;
@@ -34,7 +35,7 @@ namespace TabsStudioMarker
 		void EnumWindows(IEnumWindowFrames enumFrames, List<WindowFrame> result)
 		{
 			// When the enumerator cannot be reset, nothing is added.
-			if (enumFrames.Reset() != S_OK)
+			if (enumFrames.Reset() != VSConstants.S_OK)
 				return;
 
 			IVsWindowFrame[] frames = new IVsWindowFrame[1];
@@ -45,7 +46,7 @@ namespace TabsStudioMarker
 				uint fetched;
 				// Frames are fetched one at a time; the loop ends on a non-S_OK result or when
 				// nothing was fetched.
-				more = enumFrames.Next(1, frames, out fetched) == S_OK && fetched == 1;
+				more = enumFrames.Next(1, frames, out fetched) == VSConstants.S_OK && fetched == 1;
 
 				if (!more)
 					break;
@@ -54,7 +55,7 @@ namespace TabsStudioMarker
 
 				// Only frames exposing an automation Window are kept; others are skipped without
 				// error.
-				if (frames[0] != null && frames[0].GetProperty((int)__VSFPROPID.VSFPROPID_ExtWindowObject, out comObject) == S_OK && comObject != null)
+				if (frames[0] != null && frames[0].GetProperty((int)__VSFPROPID.VSFPROPID_ExtWindowObject, out comObject) == VSConstants.S_OK && comObject != null)
 				{
 					var window = comObject as EnvDTE.Window;
 
@@ -66,6 +67,5 @@ namespace TabsStudioMarker
 		}
 
 		IVsUIShell uiShell;
-		int S_OK = 0;
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using System.Windows;
+using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell.Interop;
 
 namespace TabsStudioMarker
@@ -18,18 +19,18 @@ namespace TabsStudioMarker
 
 		public int OnAfterCloseSolution(object pUnkReserved)
 		{
-			// Zero is S_OK; returning it lets the shell carry on normally.
-			return 0;
+			// S_OK lets the shell carry on normally.
+			return VSConstants.S_OK;
 		}
 
 		public int OnAfterLoadProject(IVsHierarchy pStubHierarchy, IVsHierarchy pRealHierarchy)
 		{
-			return 0;
+			return VSConstants.S_OK;
 		}
 
 		public int OnAfterOpenProject(IVsHierarchy pHierarchy, int fAdded)
 		{
-			return 0;
+			return VSConstants.S_OK;
 		}
 
 		public int OnAfterOpenSolution(object pUnkReserved, int fNewSolution)
@@ -43,12 +44,12 @@ namespace TabsStudioMarker
 					MessageBoxButton.OK, MessageBoxImage.Error);
 			}
 
-			return 0;
+			return VSConstants.S_OK;
 		}
 
 		public int OnBeforeCloseProject(IVsHierarchy pHierarchy, int fRemoved)
 		{
-			return 0;
+			return VSConstants.S_OK;
 		}
 
 		public int OnBeforeCloseSolution(object pUnkReserved)
@@ -61,28 +62,28 @@ namespace TabsStudioMarker
 					MessageBoxButton.OK, MessageBoxImage.Error);
 			}
 
-			return 0;
+			return VSConstants.S_OK;
 		}
 
 		public int OnBeforeUnloadProject(IVsHierarchy pRealHierarchy, IVsHierarchy pStubHierarchy)
 		{
-			return 0;
+			return VSConstants.S_OK;
 		}
 
 		public int OnQueryCloseProject(IVsHierarchy pHierarchy, int fRemoving, ref int pfCancel)
 		{
-			return 0;
+			return VSConstants.S_OK;
 		}
 
 		public int OnQueryCloseSolution(object pUnkReserved, ref int pfCancel)
 		{
 			// Leaving pfCancel untouched never blocks a solution from closing.
-			return 0;
+			return VSConstants.S_OK;
 		}
 
 		public int OnQueryUnloadProject(IVsHierarchy pRealHierarchy, ref int pfCancel)
 		{
-			return 0;
+			return VSConstants.S_OK;
 		}
 
 		SolutionStateSaver saver;

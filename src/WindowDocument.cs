@@ -65,9 +65,9 @@ namespace TabsStudioMarker
 				if (window.Document != null && window.Document.ProjectItem != null && window.Document.ProjectItem.Collection != null)
 				{
 					EnvDTE.Project parentProject = window.Document.ProjectItem.Collection.Parent as EnvDTE.Project;
-					// The GUID is compared as a literal string, so only this exact form marks the
-					// item as a solution item.
-					if (parentProject != null && parentProject.Kind == "{66A26720-8FB5-11D2-AA7E-00C04F688DDE}")
+					// The kind GUID is compared as a string, so only this exact form marks the item
+					// as a solution item.
+					if (parentProject != null && parentProject.Kind == EnvDTE.Constants.vsProjectKindSolutionItems)
 						solutionItem = true;
 				}
 			}
