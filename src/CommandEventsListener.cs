@@ -42,14 +42,14 @@ namespace TabsStudioMarker
 		{
 			try
 			{
-				string cmd = GetCommandInfo(Guid, ID);
+				string cmd = GetCommandName(Guid, ID);
 				if (cmd.Equals("File.SaveAll"))
 					saver.Save();
 			}
 			catch (Exception) { }
 		}
 
-		private string GetCommandInfo(string Guid, int ID)
+		private string GetCommandName(string Guid, int ID)
 		{
 			// An empty string means the command is unknown, which never matches "File.SaveAll".
 			string commandName = "";

@@ -65,7 +65,7 @@ namespace TabsStudioMarker
 			List<WindowFrame> frames = enumWindowFrames.GetWindowFrames();
 			foreach (EnvDTE.Window w in windows)
 				foreach (WindowFrame wp in frames)
-					if (wp.w == w)
+					if (wp.window == w)
 					{
 						// Unsaved changes prompt the user; the first frame that fails to close stops
 						// the loop, which leaves the remaining windows open.

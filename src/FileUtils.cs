@@ -12,17 +12,17 @@ namespace TabsStudioMarker
 		/// </summary>
 		const int MAX_PATH = 260;
 
-		public static string GetRelativePath(string baseDirectory, string absoluePath)
+		public static string GetRelativePath(string baseDirectory, string absolutePath)
 		{
-			if (baseDirectory == null || absoluePath == null)
+			if (baseDirectory == null || absolutePath == null)
 				return null;
 
-			if (baseDirectory.Length > MAX_PATH || absoluePath.Length > MAX_PATH)
+			if (baseDirectory.Length > MAX_PATH || absolutePath.Length > MAX_PATH)
 				return null;
 
 			StringBuilder result = new StringBuilder(MAX_PATH);
 
-			bool ok = NativeMethods.PathRelativePathTo(result, baseDirectory, FileAttributes.Directory, absoluePath,
+			bool ok = NativeMethods.PathRelativePathTo(result, baseDirectory, FileAttributes.Directory, absolutePath,
 				FileAttributes.Normal);
 
 			if (!ok)
@@ -42,9 +42,9 @@ namespace TabsStudioMarker
 		/// Returns a path only when the target lies inside the base directory; anything reached
 		/// through ".." yields null.
 		/// </summary>
-		public static string GetLocalPath(string baseDirectory, string absoluePath)
+		public static string GetLocalPath(string baseDirectory, string absolutePath)
 		{
-			string relativePath = GetRelativePath(baseDirectory, absoluePath);
+			string relativePath = GetRelativePath(baseDirectory, absolutePath);
 
 			if (relativePath == null || relativePath.StartsWith(".."))
 				return null;

@@ -76,10 +76,10 @@ namespace TabsStudioMarker
 		{
 			// A registry directory, when set, keeps all marker files in one place, named by a hash
 			// of the solution path.
-			string userDefinedStorageFile = GetSolutionSettingsDir();
+			string userDefinedStorageDir = GetSolutionSettingsDir();
 
-			if (userDefinedStorageFile != null)
-				return Path.Combine(userDefinedStorageFile, GetStringHash(dte.Solution.FullName.ToUpperInvariant()) + ".marker");
+			if (userDefinedStorageDir != null)
+				return Path.Combine(userDefinedStorageDir, GetStringHash(dte.Solution.FullName.ToUpperInvariant()) + ".marker");
 
 			// Without that directory the file sits next to the solution, with the extension
 			// replaced by "marker.tss".

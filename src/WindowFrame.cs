@@ -10,14 +10,14 @@ namespace TabsStudioMarker
 		/// <summary>
 		/// Compared by reference when looking up the frame that hosts a window to close.
 		/// </summary>
-		public Window w;
+		public Window window;
 		public IVsWindowFrame frame;
 		
 		
 		
-		public WindowFrame(Window w_, IVsWindowFrame frame_)
+		public WindowFrame(Window window_, IVsWindowFrame frame_)
 		{
-			w = w_;
+			window = window_;
 			frame = frame_;
 		}
 	}
