@@ -28,8 +28,7 @@ namespace TabsStudioMarker
 				{
 					XmlSerializer ser = new XmlSerializer(typeof(Options));
 					// A file that does not hold Options returns null, not the defaults.
-					Options options = ser.Deserialize(fs) as Options;
-					return options;
+					return ser.Deserialize(fs) as Options;
 				}
 			}
 			catch (Exception) {}
