@@ -5,7 +5,7 @@ using TabsStudioExt;
 
 namespace TabsStudioMarker
 {
-	// Utility to register and subscribe to Command events
+	// Utility to register the IDE commands and answer their status and execution
 	internal class Commands
 	{
 		private ITabsStudioEngine engine;
@@ -108,7 +108,7 @@ namespace TabsStudioMarker
 			{
 				// An empty context list; the commands carry no UI context.
 				object[] contextGUIDS = new object[] { };
-				// The value 36 is passed through as given.
+				// 36 is the bitmap id of the command's picture.
 				commands.AddNamedCommand2(addin, name, buttonText,
 					tooltip, true, 36,
 					ref contextGUIDS,

@@ -7,7 +7,7 @@ using TabsStudioExt;
 
 namespace TabsStudioMarker
 {
-	// Utility to customize the editor context menu 
+	// Utility to customize the tab context menu
 	// for highlighting actions
 	internal class ContextMenuHelper
 	{
@@ -99,9 +99,8 @@ namespace TabsStudioMarker
 				// menu is left unchanged.
 				if (o is System.Windows.Controls.Control && (o as System.Windows.Controls.Control).Name.Equals("SetColor"))
 				{
-					// Each insert goes at the separator's current index, which pushes the earlier
-					// items down, so they end up in reverse order of insertion, above the
-					// separator.
+					// Each insert goes just above the separator before SetColor, so the items keep
+					// their order of insertion.
 					menu.Items.Insert(TabsStudioSeparatorIndex(menu, o), new Separator());
 					menu.Items.Insert(TabsStudioSeparatorIndex(menu, o), highlightMenuItem);
 					// "Remove highlighting" is offered only for a tab that is already marked.
@@ -122,7 +121,7 @@ namespace TabsStudioMarker
 
 
 
-		// Return user-specified highlight color of index
+		// Return the highlight color of index
 		private System.Windows.Media.Color indexColor(uint i)
 		{
 			// Only indices 1 to 5 are mapped.

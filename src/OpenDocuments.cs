@@ -96,11 +96,10 @@ namespace TabsStudioMarker
 							break;
 						}
 					}
-				// Only this line belongs to the if; the return always runs after the first
-				// matching tab, which also keeps the outer foreach from continuing over the
-				// changed list.
-				if (tabDoc.extensions.Count == 0)
-					openTabs.Remove(tabDoc);
+					// A tab left without windows is dropped; the return keeps the outer foreach
+					// from continuing over the changed list.
+					if (tabDoc.extensions.Count == 0)
+						openTabs.Remove(tabDoc);
 					return;
 				}
 			}

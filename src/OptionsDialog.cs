@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 namespace TabsStudioMarker
 {
-	// SettingsDialog
+	// Dialog to edit the Options
 	public partial class OptionsDialog : System.Windows.Window
 	{
 		private Options options;
